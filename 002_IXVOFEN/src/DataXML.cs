@@ -69,6 +69,7 @@ namespace IXVOFEN
 								if (oChild.Name.CompareTo(strElement) == 0)
 								{
 									strValue = oChild.GetAttribute(strKey);
+									bResult = true;
 									// Setting i to the count ends the loop at the first matching
 									// child.
 									i = iElementCount;

@@ -701,7 +701,7 @@ namespace IXVOFEN
 
                 // When X has converged the nitrate follows from OVCD/2.86/X; otherwise OVCD/2.86
                 // alone is used.
-                if (dVD_VBB >= 0.2)  // Sonderfall VdVbb < 0.2 ausgenommen
+                if (dVD_VBB > 0.2)  // Sonderfall VdVbb < 0.2 ausgenommen
                 {
                     if (System.Math.Round(dXi, 2) <= 1.01 && System.Math.Round(dXi, 2) >= 0.99)
                     {
