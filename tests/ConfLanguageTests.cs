@@ -43,11 +43,13 @@ namespace IXVOFEN.Tests
 		}
 
 		[Fact]
-		public void GetLocalText_ChinesischDecodesHexCodes()
+		public void GetLocalText_ChinesischDecodesHexCodesAndFallsBackWithoutThem()
 		{
 			ConfLanguage language = Load("chinesisch", "5927_5C0F_");
 
 			Assert.Equal("\u5927\u5C0F", language.getLocalText("Größe"));
+			// Fewer lines than sprachindex.txt: the texts without a translation come back as they are.
+			Assert.Equal("Becken", language.getLocalText("Becken"));
 		}
 
 		[Fact]

@@ -148,7 +148,7 @@ namespace IXVOFEN
 			{
 				if (resetUmlaute(strDefaultText).ToLower() == ol.Default.ToLower())
 				{
-					if (m_strSelectedLanguage == EnumSprache.chinesisch.ToString())
+					if (m_strSelectedLanguage == EnumSprache.chinesisch.ToString() && ol.Local != null)
 					{
 						strLocalText = getChinesisch(ol.Local);
 					}
