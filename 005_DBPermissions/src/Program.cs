@@ -15,7 +15,7 @@ namespace DBPermissions
                 // Ordner mit Rechten initialisieren
 
                 string BaseDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
-                RightsControl.AddRightToFolder(BaseDirectory, FileSystemRights.FullControl, AccessControlType.Allow);
+                RightsControl.AddRightToFolder(BaseDirectory, FileSystemRights.ReadAndExecute, AccessControlType.Allow);
 
             }
             catch (System.Exception fehler)
