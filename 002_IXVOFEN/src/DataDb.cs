@@ -21,10 +21,6 @@ namespace IXVOFEN
 			m_strFilePath = strFilePath;
 			m_strProvider = strProvider;
 			StringBuilder strBuilder = new StringBuilder( m_strFilePath );
-			// Each backslash in the folder is doubled before it enters the Data Source, so
-			// "C:\data" becomes "C:\\data", and "\" plus the file name follows with a single
-			// backslash.
-			strBuilder.Replace( @"\", @"\\" );
 			string strPath = ( "Provider=" + m_strProvider + ";" );
 			strPath += ( "Data Source=" + strBuilder.ToString() + @"\" + m_strFileName + ";" );
 			try
