@@ -181,7 +181,7 @@ namespace IXVOFEN
 
         public static double O2_Bedarf_OVd_D(int iQtd, double dSNO3_D)
         {
-            // 2.86 kg O2 per kg nitrate-N credited back for denitrification.
+            // 2.9 kg O2 per kg nitrate-N credited back for denitrification.
             double dOVdD = iQtd * 2.9 * dSNO3_D / 1000; //' kg O2
             return dOVdD;
         }
