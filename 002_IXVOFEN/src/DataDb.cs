@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Data;
 using System.Data.OleDb;
 
@@ -20,9 +19,8 @@ namespace IXVOFEN
 			m_strFileName = strFileName;
 			m_strFilePath = strFilePath;
 			m_strProvider = strProvider;
-			StringBuilder strBuilder = new StringBuilder( m_strFilePath );
 			string strPath = ( "Provider=" + m_strProvider + ";" );
-			strPath += ( "Data Source=" + strBuilder.ToString() + @"\" + m_strFileName + ";" );
+			strPath += ( "Data Source=" + m_strFilePath + @"\" + m_strFileName + ";" );
 			try
 			{
 				// This is the only place the last error is cleared. A later successful call leaves
