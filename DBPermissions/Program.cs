@@ -26,7 +26,7 @@ namespace DBPermissions
 
 
             string DataBasePathTwo =
-                System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData).ToString()
+                System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)
                 + @"\IxvoFen\AQUA AERO 3";
 
             if (!Directory.Exists(DataBasePathTwo))

@@ -864,16 +864,16 @@ namespace IXVOFEN
                 m_Dictionary.Add("OVh", 0);
                 m_Dictionary.Add("OVhmin", 0);
 
-                double dOVd_C = (double)DWAA131_OVd_C(Qtd, OVC);
+                double dOVd_C = DWAA131_OVd_C(Qtd, OVC);
                 m_Dictionary["OVdC"] = dOVd_C;
 
-                double dOVd_N = (double)DWAA131_OVd_N(Qtd, SNO3D3ist, SNO3ZB, SNO3AN);
+                double dOVd_N = DWAA131_OVd_N(Qtd, SNO3D3ist, SNO3ZB, SNO3AN);
                 m_Dictionary["OVdN"] = dOVd_N;
 
-                double dOVd_D = (double)DWAA131_OVd_D(Qtd, SNO3D3ist);
+                double dOVd_D = DWAA131_OVd_D(Qtd, SNO3D3ist);
                 m_Dictionary["OVdD"] = dOVd_D;
 
-                double dOVh = (double)DWAA131_OVh(dOVd_C, dOVd_D, dOVd_N, fC, fN);
+                double dOVh = DWAA131_OVh(dOVd_C, dOVd_D, dOVd_N, fC, fN);
                 m_Dictionary["OVh"] = dOVh;
 
                 //Berechnung nach Form. 73 DWA-A 131

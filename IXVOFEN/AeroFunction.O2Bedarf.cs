@@ -106,7 +106,7 @@ namespace IXVOFEN
 
             //  tTSa = SF x 3,4 x 1,103[15°C-T]
 
-            dTTS_Aerob = (double)(dTTS_Aerob * 3.4 * Math.Pow(1.103, (15 - iT)));
+            dTTS_Aerob = dTTS_Aerob * 3.4 * Math.Pow(1.103, (15 - iT));
 
             return dTTS_Aerob; // TTSa in d
         }

@@ -142,7 +142,7 @@ namespace IXVOFEN
                     break;
                 case 2:
                     // If dtL is 0 this yields infinity or NaN rather than throwing.
-                    double dOV = dOVh / (double)dtL;
+                    double dOV = dOVh / dtL;
                     dRet = SOTR(bDruckluft, dOV, dSauerstoffzufuhrfaktor, dWassertiefe, iDruckbelueftung_Bauhoehe, dTemperatur, dc, dtL);
                     dRet = dRet * dtL;
                     break;
@@ -220,7 +220,7 @@ namespace IXVOFEN
                             dRet = dOV * dtL;
                             break;
                         case 3:
-                            dRet = dfSuf * dOV * (double)1 / dfInt;
+                            dRet = dfSuf * dOV * 1.0 / dfInt;
                             break;
                     }
                     break;
@@ -232,7 +232,7 @@ namespace IXVOFEN
                             break;
                         case 3:
                             dRet = dOV / dtL;
-                            dRet = dfSuf * dRet * (double)1 / dfInt;
+                            dRet = dfSuf * dRet * 1.0 / dfInt;
                             break;
                     }
                     break;
@@ -240,10 +240,10 @@ namespace IXVOFEN
                     switch (iNewSOTR)
                     {
                         case 1:
-                            dRet = (double)1 / dfSuf * dOV * dfInt;
+                            dRet = 1.0 / dfSuf * dOV * dfInt;
                             break;
                         case 2:
-                            dRet = (double)1 / dfSuf * dOV * dfInt;
+                            dRet = 1.0 / dfSuf * dOV * dfInt;
                             dRet = dRet * dtL;
                             break;
                     }
@@ -289,7 +289,7 @@ namespace IXVOFEN
         {
             // The injection depth in m is multiplied by 100 to get hPa, about 1 m water column ≈
             // 98 hPa; the result is rounded to a whole hPa by banker's rounding.
-            double dTmp = Einblastiefe(dWassertiefe, iDruckbelueftung_Bauhoehe) * 100.0 + dDruckverlust_Beluefter + (double)iDruckverlust_Rohrleitung;
+            double dTmp = Einblastiefe(dWassertiefe, iDruckbelueftung_Bauhoehe) * 100.0 + dDruckverlust_Beluefter + iDruckverlust_Rohrleitung;
             return Convert.ToInt32(dTmp);
         }
 
@@ -406,7 +406,7 @@ namespace IXVOFEN
             {
                 if (m_iDN[i] > dD_Rohr)
                 {
-                    dD_Rohr = (double)m_iDN[i];
+                    dD_Rohr = m_iDN[i];
                     i = m_iDN.Length;
                 }
             }
@@ -417,7 +417,7 @@ namespace IXVOFEN
         public static double Leistungsdichte(double dVolumen, int iAnzahl, double dNennleistung)
         {
             // Returns W/m³ for nominal power in kW; a volume of 0 yields infinity.
-            return (double)iAnzahl * dNennleistung * 1000.0 / dVolumen; 
+            return iAnzahl * dNennleistung * 1000.0 / dVolumen; 
         }
 
         public static double Leistungsdichte_Soll(double dVolumen, int iAnzahl, double dR_Leistungsdichte)
@@ -526,12 +526,12 @@ namespace IXVOFEN
 
                 if (iAnzahlR == iAnzahlR_belueftet)
                 {
-                    dKostenHT = 24.0 * PN * (double)iAnzahlR * dTarifHT;
+                    dKostenHT = 24.0 * PN * iAnzahlR * dTarifHT;
                 }
                 else
                 {
-                    dKostenHT = dZeit * PN * (double)iAnzahlR_belueftet * dTarifHT;
-                    dKostenHT = dKostenHT + (24.0 - dZeit) * PN * (double)iAnzahlR * dTarifHT;
+                    dKostenHT = dZeit * PN * iAnzahlR_belueftet * dTarifHT;
+                    dKostenHT = dKostenHT + (24.0 - dZeit) * PN * iAnzahlR * dTarifHT;
                 }
             }
             else
@@ -540,7 +540,7 @@ namespace IXVOFEN
 
                 if (iAnzahlR == iAnzahlR_belueftet)
                 {
-                    dResult = PN * (double)iAnzahlR;
+                    dResult = PN * iAnzahlR;
                     dKostenNT = dResult * dZeitNT * dTarifNT;
                     dKostenHT = dResult * (24.0 - dZeitNT) * dTarifHT;
                 }
@@ -548,8 +548,8 @@ namespace IXVOFEN
                 {
                     double dZeitHT = 24.0 - dZeitNT;
 
-                    double dTmp0 = (double)iAnzahlR_belueftet * PN * dTarifNT * dZeitNT;
-                    double dTmp1 = (double)iAnzahlR_belueftet * PN * dTarifHT * dZeitHT;
+                    double dTmp0 = iAnzahlR_belueftet * PN * dTarifNT * dZeitNT;
+                    double dTmp1 = iAnzahlR_belueftet * PN * dTarifHT * dZeitHT;
 
                     //Anzahl der zusätzlichen Rührwerke (die in Betrieb genommen werden)
                     int iTMP2 = iAnzahlR - iAnzahlR_belueftet;
@@ -559,10 +559,10 @@ namespace IXVOFEN
                     double dTmp4 = (24.0 - dZeit) * dZeitNT / 24.0;
 
                     dKostenNT = dTmp0;
-                    dKostenNT = dKostenNT + (double)iTMP2 * PN * dTarifNT * dTmp4;
+                    dKostenNT = dKostenNT + iTMP2 * PN * dTarifNT * dTmp4;
 
                     dKostenHT = dTmp1;
-                    dKostenHT = dKostenHT + (double)iTMP2 * PN * dTarifHT * dTmp3;
+                    dKostenHT = dKostenHT + iTMP2 * PN * dTarifHT * dTmp3;
                 }
             }
         }

@@ -26,7 +26,7 @@ namespace IXVOFEN
 		/// folder.
 		/// </summary>
 		private static string m_strAppDataPath =
-			Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData).ToString()
+			Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
 			+ "\\IxvoFen\\AQUA AERO 3";
 		
 		#endregion

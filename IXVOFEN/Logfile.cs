@@ -10,7 +10,7 @@ namespace IXVOFEN
       private const String c_strLogfileHistory = "\\Daten\\Log\\";
       private const String c_strLogfileData = "\\Daten";
       private static String m_strAppPath;
-      private static String m_strAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData).ToString() + "\\IxvoFen\\AQUA AERO 3";
+      private static String m_strAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\IxvoFen\\AQUA AERO 3";
 
       public static String AppPath
       {
