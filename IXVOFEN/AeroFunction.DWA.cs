@@ -1039,9 +1039,6 @@ namespace IXVOFEN
                 m_Dictionary.Add("Ps", 0);
                 m_Dictionary.Add("q1", 0);
 
-                double dPn = Norm_Druck;
-                double dTn = Norm_Temperatur;
-
                 double dP1abs = (Patm - DP);
                 m_Dictionary["P1abs"] = dP1abs;
 
@@ -1052,7 +1049,7 @@ namespace IXVOFEN
 
                 // Standard to inlet volume flow, including inlet pressure loss DP and relative
                 // humidity j, given as a 0 to 1 fraction.
-                double dq1 = (dTn + TL1) / dTn * (dPn / (dP1abs - j * dPs)) * QLN;
+                double dq1 = (Norm_Temperatur + TL1) / Norm_Temperatur * (Norm_Druck / (dP1abs - j * dPs)) * QLN;
                 m_Dictionary["q1"] = dq1;
 
                 return m_Dictionary;

@@ -197,7 +197,6 @@ namespace IXVOFEN
 
             double dOV = Convert.ToDouble(decOV);
 
-            double dcx = dc;
             double dTsgrenz = dtL / 24.0;
 
             double dfBF = 1.0 - dTsgrenz;
@@ -207,7 +206,7 @@ namespace IXVOFEN
             double dcsT = cs(dTemperatur);
             // Saturation-deficit factor csT·fD / (csT·fD − c); e.g. csT·fD = 10 and c = 2 give
             // 1.25.
-            double dfSuf = dcsT * dfD / (dcsT * dfD - dcx);
+            double dfSuf = dcsT * dfD / (dcsT * dfD - dc);
 
             dRet = dOV;
 
@@ -609,10 +608,8 @@ namespace IXVOFEN
                 double dZ = 1.0 + dZinssatz / 100.0;      //auf- und abzinsen
                 double dP = 1.0 + dPreissteigerung / 100.0;
 
-                double dZeiten = dZeit;
-
-                double fnenner = Math.Pow(dZ, dZeiten) - Math.Pow(dP, dZeiten);
-                double fenner = Math.Pow(dZ, dZeiten);
+                double fnenner = Math.Pow(dZ, dZeit) - Math.Pow(dP, dZeit);
+                double fenner = Math.Pow(dZ, dZeit);
                 fenner = fenner * (dZ - dP);
 
                 dRet = fnenner / fenner;

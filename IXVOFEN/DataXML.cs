@@ -27,9 +27,7 @@ namespace IXVOFEN
 			bool bResult = false;
 			try
 			{
-				string strName;
-				strName = strFilePath + "\\" + strFile;
-				strName.Replace("\\", "\\\\");
+				string strName = strFilePath + "\\" + strFile;
 				m_Doc.Load(strName);
 				m_Root = m_Doc.DocumentElement;
 				bResult = true;

@@ -38,10 +38,7 @@ namespace IXVOFEN
       {
          try
          {
-            DateTime timeStamp;
-            timeStamp = new DateTime();
-
-            timeStamp = DateTime.Now;
+            DateTime timeStamp = DateTime.Now;
             // InvariantInfo keeps the timestamp format the same under any user culture settings.
             strLogText = timeStamp.ToString("yyyy-MM-dd HH:mm:ss ", DateTimeFormatInfo.InvariantInfo) + strLogText;
 
@@ -79,11 +76,8 @@ namespace IXVOFEN
       {
          try
          {
-            DateTime timeStamp;
-            timeStamp = new DateTime();
-
-            const int MAXFILELEN = 1048576; /// 1024*1024 = 1 MB
-            timeStamp = DateTime.Now;
+            const int MAXFILELEN = 1048576; // 1024*1024 = 1 MB
+            DateTime timeStamp = DateTime.Now;
             String strFilename = timeStamp.ToString("yyyy-MM-dd_HH-mm-ss", DateTimeFormatInfo.InvariantInfo) + "_Logfile.txt";
 
             String pathHistory = strAppPath + c_strLogfileHistory;
