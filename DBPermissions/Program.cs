@@ -25,14 +25,14 @@ namespace DBPermissions
             }
 
 
-            string DataBasePathTwo =
+            string DataDirectory =
                 System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)
                 + @"\IxvoFen\AQUA AERO 3";
 
-            if (!Directory.Exists(DataBasePathTwo))
+            if (!Directory.Exists(DataDirectory))
             {
 
-                Logfile.DocumentInLogFile("The Folder is not Exist: " + DataBasePathTwo);
+                Logfile.DocumentInLogFile("The Folder is not Exist: " + DataDirectory);
                 return;
 
             }
@@ -40,7 +40,7 @@ namespace DBPermissions
             {
                 // Ordner mit Rechten initialisieren                
 
-                RightsControl.AddRightToFolder(DataBasePathTwo, FileSystemRights.FullControl, AccessControlType.Allow);
+                RightsControl.AddRightToFolder(DataDirectory, FileSystemRights.FullControl, AccessControlType.Allow);
 
             }
             catch (System.Exception fehler)
@@ -51,12 +51,12 @@ namespace DBPermissions
 
 
 
-            string DataBasePathThree = DataBasePathTwo + @"\AquaAeroAggregate.mdb";
+            string DataBaseFile = DataDirectory + @"\AquaAeroAggregate.mdb";
 
-            if (!File.Exists(DataBasePathThree))
+            if (!File.Exists(DataBaseFile))
             {
 
-                Logfile.DocumentInLogFile("The file is not found: " + DataBasePathThree);
+                Logfile.DocumentInLogFile("The file is not found: " + DataBaseFile);
                 return;
 
             }
@@ -65,7 +65,7 @@ namespace DBPermissions
             {
 
                 RightsControl.AddRightToFile(
-                               DataBasePathThree,
+                               DataBaseFile,
                                 FileSystemRights.FullControl,
                                 AccessControlType.Allow);
             }

@@ -37,10 +37,10 @@ namespace DBPermissions
         }
 
 
-        public static void AddRightToFolder(string FileName, FileSystemRights Rights, AccessControlType ControlType)
+        public static void AddRightToFolder(string FolderName, FileSystemRights Rights, AccessControlType ControlType)
         {
 
-            DirectoryInfo directoryInfo = new DirectoryInfo(FileName);
+            DirectoryInfo directoryInfo = new DirectoryInfo(FolderName);
             DirectorySecurity directorySecurity = directoryInfo.GetAccessControl();
 
             FileSystemAccessRule rule = new FileSystemAccessRule(
@@ -55,10 +55,10 @@ namespace DBPermissions
         }
 
 
-        public static void RemoveRightFromFolder(string FileName, string Account, FileSystemRights Rights, AccessControlType ControlType)
+        public static void RemoveRightFromFolder(string FolderName, string Account, FileSystemRights Rights, AccessControlType ControlType)
         {
 
-            DirectoryInfo directoryInfo = new DirectoryInfo(FileName);
+            DirectoryInfo directoryInfo = new DirectoryInfo(FolderName);
             DirectorySecurity directorySecurity = directoryInfo.GetAccessControl();
 
             directorySecurity.RemoveAccessRule(
