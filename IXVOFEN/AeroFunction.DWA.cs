@@ -352,10 +352,10 @@ namespace IXVOFEN
 
         // DWA-A_131 Anlage 2
         // UESd,P = Q d,konz x (3 x XPbioP + Faktor1 x X P,Fällung,Fe + Faktor2 x X P,Fällung,Al) / 1000
-        public static double DWAA131_UESd_P(double QdKnotz, double XPbioP, double XPFaellFe, double XPFaellAl, double FaktorFe = 6.8, double FaktorAl = 5.3)
+        public static double DWAA131_UESd_P(double QdKonz, double XPbioP, double XPFaellFe, double XPFaellAl, double FaktorFe = 6.8, double FaktorAl = 5.3)
         {
             // Factors are kg sludge per kg precipitated P; biological P counts 3 times.
-            return QdKnotz * (3 * XPbioP + FaktorFe * XPFaellFe + FaktorAl * XPFaellAl) / 1000;
+            return QdKonz * (3 * XPbioP + FaktorFe * XPFaellFe + FaktorAl * XPFaellAl) / 1000;
         }
 
         // DWAA131 Gl 5.5.1
@@ -476,8 +476,8 @@ namespace IXVOFEN
                 double dXCSBBM = 0.0;
                 double dXCSBinertBM = 0.0;
 
-                double dtTSSgBk = 0.0;
-                double dXes_d = 0.0;
+                double dVBB_aktuell = 0.0;
+                double dUesd_C = 0.0;
                 double dUes_d = 0.0;
                 float iCount = 0;
                 // tTSmin = 0 skips the loop, leaving all loop outputs at 0.
@@ -487,12 +487,12 @@ namespace IXVOFEN
                     {
                         // On the first pass the value is still 0, so the start tTS is evaluated
                         // unchanged.
-                        if (dtTSSgBk != 0.0)
+                        if (dVBB_aktuell != 0.0)
                         {
                             // Sludge volume grows with tTS, so too small a volume raises tTS and
                             // too large a volume lowers it. The fixed step caps the search span at
                             // about 40 days from tTSmin.
-                            dtTS = (dtTSSgBk < VBB) ? (dtTS + 0.0001) : dtTS - 0.0001;
+                            dtTS = (dVBB_aktuell < VBB) ? (dtTS + 0.0001) : dtTS - 0.0001;
                         }
 
                         if (iCount > 400000)
@@ -509,24 +509,24 @@ namespace IXVOFEN
                         dXCSBinertBM = DWAA131_XCSB_inert_BM(dXCSBBM, b, dtTS, dFT);
 
                         // UESd,C = Qd,konz x (XCSBinert,ZB/1,33 + XCSB,BM/1,3064 + XCSBinert,BM/1,3064 + fb x TSX,ZB
-                        dXes_d = DWAA131_UESd_C(Qtd, dCSBXinert_ZB, dXCSBBM, dXCSBinertBM, fB, XTSZB);
+                        dUesd_C = DWAA131_UESd_C(Qtd, dCSBXinert_ZB, dXCSBBM, dXCSBinertBM, fB, XTSZB);
 
                         // UESd = UESd,C und UESd,P
-                        dUes_d = DWAA131_UESd(dXes_d, dXphosp);
+                        dUes_d = DWAA131_UESd(dUesd_C, dXphosp);
 
                         // VBB,aktuell = tTS,neu x UESd / TSBB
-                        dtTSSgBk = dtTS * dUes_d / TSBB;
+                        dVBB_aktuell = dtTS * dUes_d / TSBB;
 
                         ++iCount;
                     }
-                    while (System.Math.Abs(VBB - dtTSSgBk) / VBB > 0.0001);
+                    while (System.Math.Abs(VBB - dVBB_aktuell) / VBB > 0.0001);
                 }
 
                 m_Dictionary["XcsbBM"] = dXCSBBM;
                 m_Dictionary["XCSBinertBM"] = dXCSBinertBM;
-                m_Dictionary["UesdC"] = dXes_d;
+                m_Dictionary["UesdC"] = dUesd_C;
                 m_Dictionary["Uesd"] = dUes_d;
-                m_Dictionary["VBBi"] = dtTSSgBk;
+                m_Dictionary["VBBi"] = dVBB_aktuell;
                 m_Dictionary["tTSi"] = dtTS;
 
                 // XorgN,BM = 0.07 x XCSB,BM

@@ -216,13 +216,12 @@ namespace IXVOFEN
 
             // 10°C bei Oberflächenbelüftern
             double dfD = fd(false, dWassertiefe, 0);
-            // The variable holds cs at 10 °C despite its name.
-            double dcs20 = cs(10.0);
+            double dcs10 = cs(10.0);
             double dcsT = cs(dTemperatur);
             double dT_20 = dTemperatur - 20.0;
             double da2020 = 1.024;
 
-            double dRet = dfD * dcs20 / ((dfD * dcsT - dcx) * Math.Pow(da2020, dT_20)); //' in kg/h
+            double dRet = dfD * dcs10 / ((dfD * dcsT - dcx) * Math.Pow(da2020, dT_20)); //' in kg/h
 
             return dRet;
         }

@@ -114,13 +114,13 @@ namespace IXVOFEN
         /// </summary>
         public static double cs(double dTemperatur)
         {
-            double dnenner = 2234.34;
-            double daus = 45.93;
+            double dzaehler = 2234.34;
+            double dversatz = 45.93;
             double dexp = 1.31403;
-            double ds = dTemperatur + daus;
+            double ds = dTemperatur + dversatz;
 
             ds = Math.Pow(ds, dexp);
-            ds = dnenner / ds;
+            ds = dzaehler / ds;
 
             return ds;
         }
@@ -288,8 +288,8 @@ namespace IXVOFEN
         {
             // The injection depth in m is multiplied by 100 to get hPa, about 1 m water column ≈
             // 98 hPa; the result is rounded to a whole hPa by banker's rounding.
-            double dTmp = Einblastiefe(dWassertiefe, iDruckbelueftung_Bauhoehe) * 100.0 + dDruckverlust_Beluefter + iDruckverlust_Rohrleitung;
-            return Convert.ToInt32(dTmp);
+            double dGegendruck = Einblastiefe(dWassertiefe, iDruckbelueftung_Bauhoehe) * 100.0 + dDruckverlust_Beluefter + iDruckverlust_Rohrleitung;
+            return Convert.ToInt32(dGegendruck);
         }
 
 
@@ -535,33 +535,33 @@ namespace IXVOFEN
             }
             else
             {
-                double dResult = 0.0;
+                double dLeistung = 0.0;
 
                 if (iAnzahlR == iAnzahlR_belueftet)
                 {
-                    dResult = PN * iAnzahlR;
-                    dKostenNT = dResult * dZeitNT * dTarifNT;
-                    dKostenHT = dResult * (24.0 - dZeitNT) * dTarifHT;
+                    dLeistung = PN * iAnzahlR;
+                    dKostenNT = dLeistung * dZeitNT * dTarifNT;
+                    dKostenHT = dLeistung * (24.0 - dZeitNT) * dTarifHT;
                 }
                 else
                 {
                     double dZeitHT = 24.0 - dZeitNT;
 
-                    double dTmp0 = iAnzahlR_belueftet * PN * dTarifNT * dZeitNT;
-                    double dTmp1 = iAnzahlR_belueftet * PN * dTarifHT * dZeitHT;
+                    double dKostenNT_belueftet = iAnzahlR_belueftet * PN * dTarifNT * dZeitNT;
+                    double dKostenHT_belueftet = iAnzahlR_belueftet * PN * dTarifHT * dZeitHT;
 
                     //Anzahl der zusätzlichen Rührwerke (die in Betrieb genommen werden)
-                    int iTMP2 = iAnzahlR - iAnzahlR_belueftet;
+                    int iAnzahlR_zusaetzlich = iAnzahlR - iAnzahlR_belueftet;
                     // The non-aerated hours are split between peak and off-peak in proportion to
                     // their daily shares.
-                    double dTmp3 = (24.0 - dZeit) * dZeitHT / 24.0;
-                    double dTmp4 = (24.0 - dZeit) * dZeitNT / 24.0;
+                    double dZeitHT_unbelueftet = (24.0 - dZeit) * dZeitHT / 24.0;
+                    double dZeitNT_unbelueftet = (24.0 - dZeit) * dZeitNT / 24.0;
 
-                    dKostenNT = dTmp0;
-                    dKostenNT = dKostenNT + iTMP2 * PN * dTarifNT * dTmp4;
+                    dKostenNT = dKostenNT_belueftet;
+                    dKostenNT = dKostenNT + iAnzahlR_zusaetzlich * PN * dTarifNT * dZeitNT_unbelueftet;
 
-                    dKostenHT = dTmp1;
-                    dKostenHT = dKostenHT + iTMP2 * PN * dTarifHT * dTmp3;
+                    dKostenHT = dKostenHT_belueftet;
+                    dKostenHT = dKostenHT + iAnzahlR_zusaetzlich * PN * dTarifHT * dZeitHT_unbelueftet;
                 }
             }
         }
@@ -608,11 +608,11 @@ namespace IXVOFEN
                 double dZ = 1.0 + dZinssatz / 100.0;      //auf- und abzinsen
                 double dP = 1.0 + dPreissteigerung / 100.0;
 
-                double fnenner = Math.Pow(dZ, dZeit) - Math.Pow(dP, dZeit);
-                double fenner = Math.Pow(dZ, dZeit);
-                fenner = fenner * (dZ - dP);
+                double fzaehler = Math.Pow(dZ, dZeit) - Math.Pow(dP, dZeit);
+                double fnenner = Math.Pow(dZ, dZeit);
+                fnenner = fnenner * (dZ - dP);
 
-                dRet = fnenner / fenner;
+                dRet = fzaehler / fnenner;
                 dRet = dP * dRet;
             }
 

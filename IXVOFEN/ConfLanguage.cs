@@ -79,13 +79,13 @@ namespace IXVOFEN
 		public bool readLanguage(string strPfad, string strSprache)
 		{
 			bool bOk = true;
-			bool bDefaultTextEinlesebn = false;
+			bool bDefaultTextEinlesen = false;
 			
 			if (strSprache == "" || strSprache == null)
 			{
 				strSprache = EnumSprache.sprachindex.ToString();
 				m_strSelectedLanguage = "";
-				bDefaultTextEinlesebn = true;
+				bDefaultTextEinlesen = true;
 			}
 			else
 			{
@@ -105,9 +105,9 @@ namespace IXVOFEN
 						int i = 0;
 						while ((strLine = objStreamReader.ReadLine()) != null)
 						{
-							if (bDefaultTextEinlesebn)
+							if (bDefaultTextEinlesen)
 							{
-								ObjectLanguage ol = new ObjectLanguage(bDefaultTextEinlesebn, strLine);
+								ObjectLanguage ol = new ObjectLanguage(bDefaultTextEinlesen, strLine);
 								m_alLanguage.Add(ol);
 							}
 							else
@@ -207,8 +207,8 @@ namespace IXVOFEN
 			
 			for (int i = 0; i < iLength; i++)
 			{
-				string strKleiner = strCode.Substring(i, 1);
-				if (strKleiner == "_")
+				string strZeichen = strCode.Substring(i, 1);
+				if (strZeichen == "_")
 				{
 					iStr2Int = Convert.ToInt32(strText, 16);
 					strText = "";

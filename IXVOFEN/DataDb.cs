@@ -19,14 +19,14 @@ namespace IXVOFEN
 			m_strFileName = strFileName;
 			m_strFilePath = strFilePath;
 			m_strProvider = strProvider;
-			string strPath = ( "Provider=" + m_strProvider + ";" );
-			strPath += ( "Data Source=" + m_strFilePath + @"\" + m_strFileName + ";" );
+			string strConnection = ( "Provider=" + m_strProvider + ";" );
+			strConnection += ( "Data Source=" + m_strFilePath + @"\" + m_strFileName + ";" );
 			try
 			{
 				// This is the only place the last error is cleared. A later successful call leaves
 				// an earlier error text in place.
 				m_strLastError = "";
-				m_odbConnection = new OleDbConnection( strPath );
+				m_odbConnection = new OleDbConnection( strConnection );
 			}
 			catch ( Exception e )
 			{
