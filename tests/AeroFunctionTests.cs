@@ -5,7 +5,7 @@ using Xunit;
 namespace IXVOFEN.Tests
 {
 	/// <summary>
-	/// Job 7: the expected values are the formulas worked by hand.
+	/// The aeration design formulas; the expected values are the formulas worked by hand.
 	/// </summary>
 	public class AeroFunctionTests
 	{

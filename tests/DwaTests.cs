@@ -6,7 +6,7 @@ using Xunit;
 namespace IXVOFEN.Tests
 {
 	/// <summary>
-	/// Job 9: the DWA-A 131 / DWA-M 229 design chain.
+	/// The DWA-A 131 / DWA-M 229 design chain.
 	/// </summary>
 	public class DwaTests
 	{

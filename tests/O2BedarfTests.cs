@@ -5,7 +5,7 @@ using Xunit;
 namespace IXVOFEN.Tests
 {
 	/// <summary>
-	/// Job 8: oxygen demand by the older method, worked by hand.
+	/// Oxygen demand by the older method, worked by hand.
 	/// </summary>
 	public class O2BedarfTests
 	{
