@@ -851,7 +851,7 @@ namespace IXVOFEN
         }
 
         // DWA-M 229 Formel 23
-        public static Dictionary<string, double> DWAM229_OV(double Qtd, double FT, double OVC, double SNO3D3ist, double SNO3ZB, double SNO3AN, double fC, double fN, double tTS)
+        public static Dictionary<string, double> DWAM229_OV(double Qtd, double FT, double OVC, double SNO3Dist, double SNO3ZB, double SNO3AN, double fC, double fN, double tTS)
         {
             Dictionary<string, double> m_Dictionary = new Dictionary<string, double>();
 
@@ -867,10 +867,10 @@ namespace IXVOFEN
                 double dOVd_C = DWAA131_OVd_C(Qtd, OVC);
                 m_Dictionary["OVdC"] = dOVd_C;
 
-                double dOVd_N = DWAA131_OVd_N(Qtd, SNO3D3ist, SNO3ZB, SNO3AN);
+                double dOVd_N = DWAA131_OVd_N(Qtd, SNO3Dist, SNO3ZB, SNO3AN);
                 m_Dictionary["OVdN"] = dOVd_N;
 
-                double dOVd_D = DWAA131_OVd_D(Qtd, SNO3D3ist);
+                double dOVd_D = DWAA131_OVd_D(Qtd, SNO3Dist);
                 m_Dictionary["OVdD"] = dOVd_D;
 
                 double dOVh = DWAA131_OVh(dOVd_C, dOVd_D, dOVd_N, fC, fN);

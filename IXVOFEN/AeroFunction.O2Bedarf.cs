@@ -128,9 +128,9 @@ namespace IXVOFEN
         
         public static double O2_Bedarf_OVC_BSB(int iQtd, int iCBSB, double iT, double dtTS)
         {
-            double dOVC_BSB = O2Bedarf_FT(iT);
+            double dFT = O2Bedarf_FT(iT);
             // OVc-BSB = (0.15 x tTS x FT / (1 + 0.17 x tTS x FT) + 0.56
-            return 0.15 * dtTS * dOVC_BSB / (1 + 0.17 * dtTS * dOVC_BSB) + 0.56;
+            return 0.15 * dtTS * dFT / (1 + 0.17 * dtTS * dFT) + 0.56;
         }
         
         public static double O2_Bedarf_OVd_C(int iQtd, int iCBSB, double iT, double dtTS) // in kg O2
@@ -153,16 +153,16 @@ namespace IXVOFEN
         // S. 257 HB Schreiben w.v 27.05.2015
         public static double O2_Bedarf_SNO3_D(double iCTKN_ZB, double iCNO3_ZB, double iCNH4_AN, double iCorgN_AN, double dXorgN_BM, double dSNO3_AN)
         {
-            double dRet = dSNO3_AN;
+            double dSNO3_AN_korr = dSNO3_AN;
             // A negative outflow nitrate value is treated as 0.
-            if (dRet < 0)
+            if (dSNO3_AN_korr < 0)
             {
-                dRet = 0; //' cloop-hoop 2-32
+                dSNO3_AN_korr = 0; //' cloop-hoop 2-32
             }
         
             //' TKN-ZB und NO3-N-ZB direkt übernehmen
         
-            return iCTKN_ZB + iCNO3_ZB - dXorgN_BM - iCNH4_AN - dRet - iCorgN_AN;
+            return iCTKN_ZB + iCNO3_ZB - dXorgN_BM - iCNH4_AN - dSNO3_AN_korr - iCorgN_AN;
         }
 
         public static double O2_Bedarf_SNO3AN(int iCBSB, double dbioN, double iCTKN_ZB, double iCNO3_ZB, double iCorgN_AN, double iCNH4_AN, double dSNO3_D)

@@ -224,9 +224,9 @@ namespace IXVOFEN
 				xmlDoc.Load(strConfigFile);
 
 				// set a value
-				XmlNode verAttr = xmlDoc.DocumentElement.SelectNodes("appSettings/add[@key='Language']")[0];
+				XmlNode xmlNodeLanguage = xmlDoc.DocumentElement.SelectNodes("appSettings/add[@key='Language']")[0];
 				
-				verAttr.Attributes["value"].Value = Sprachauswahl;
+				xmlNodeLanguage.Attributes["value"].Value = Sprachauswahl;
 				
 				xmlDoc.Save(strConfigFile);
 			}
@@ -251,9 +251,9 @@ namespace IXVOFEN
 				xmlDoc.Load(strConfigFile);
 
 				// set a value
-				XmlNode verAttr = xmlDoc.DocumentElement.SelectNodes("appSettings/add[@key='Language']")[0];
+				XmlNode xmlNodeLanguage = xmlDoc.DocumentElement.SelectNodes("appSettings/add[@key='Language']")[0];
 				
-				verAttr.Attributes["value"].Value = Sprachauswahl;
+				xmlNodeLanguage.Attributes["value"].Value = Sprachauswahl;
 				
 				xmlDoc.Save(strConfigFile);
 			}

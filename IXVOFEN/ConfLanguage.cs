@@ -191,7 +191,7 @@ namespace IXVOFEN
 				strReplace += Convert.ToChar(iCode).ToString();
 			}
 			
-			return strLocalText.Replace(strReplace, strAdd);;
+			return strLocalText.Replace(strReplace, strAdd);
 		}
 		
 		/// <summary>
