@@ -89,7 +89,7 @@ namespace IXVOFEN
             return dSF;
         }
         
-        public static double O2Bedarf_tTSaerob(int iQtd, int iCBSB, double iT, bool bSF, double dSF)
+        public static double O2Bedarf_tTSaerob(int iQtd, int iCBSB, double dT, bool bSF, double dSF)
         {
             double dTTS_Aerob;
         
@@ -106,7 +106,7 @@ namespace IXVOFEN
 
             //  tTSa = SF x 3,4 x 1,103[15°C-T]
 
-            dTTS_Aerob = dTTS_Aerob * 3.4 * Math.Pow(1.103, (15 - iT));
+            dTTS_Aerob = dTTS_Aerob * 3.4 * Math.Pow(1.103, (15 - dT));
 
             return dTTS_Aerob; // TTSa in d
         }
@@ -119,39 +119,39 @@ namespace IXVOFEN
             return dBTS;
         }
         
-        public static double O2Bedarf_FT(double iT)
+        public static double O2Bedarf_FT(double dT)
         {
             // Temperature factor of 1.072 per K relative to 15 °C; at 10 °C it is about 0.706.
-            double dFT = iT - 15;
+            double dFT = dT - 15;
             return System.Math.Pow(1.072, dFT);
         }
         
-        public static double O2_Bedarf_OVC_BSB(int iQtd, int iCBSB, double iT, double dtTS)
+        public static double O2_Bedarf_OVC_BSB(int iQtd, int iCBSB, double dT, double dtTS)
         {
-            double dFT = O2Bedarf_FT(iT);
+            double dFT = O2Bedarf_FT(dT);
             // OVc-BSB = (0.15 x tTS x FT / (1 + 0.17 x tTS x FT) + 0.56
             return 0.15 * dtTS * dFT / (1 + 0.17 * dtTS * dFT) + 0.56;
         }
         
-        public static double O2_Bedarf_OVd_C(int iQtd, int iCBSB, double iT, double dtTS) // in kg O2
+        public static double O2_Bedarf_OVd_C(int iQtd, int iCBSB, double dT, double dtTS) // in kg O2
         {
-            double dOVd_C = O2Bedarf_BdBSB5(iQtd, iCBSB) * O2_Bedarf_OVC_BSB(iQtd, iCBSB, iT, dtTS); // in kg O2
+            double dOVd_C = O2Bedarf_BdBSB5(iQtd, iCBSB) * O2_Bedarf_OVC_BSB(iQtd, iCBSB, dT, dtTS); // in kg O2
 
             return dOVd_C;
         }
         
-        public static double O2_Bedarf_tTS_a(int iQtd, int iCBSB, double iT)
+        public static double O2_Bedarf_tTS_a(int iQtd, int iCBSB, double dT)
         {
             double dTSF = O2Bedarf_SF(iQtd, iCBSB);
             // tTSa = TSFaktor x 3.4  x 1.103([15°C-T]
-            double dTTS_a = 15 - iT;
+            double dTTS_a = 15 - dT;
             dTTS_a = dTSF * 3.4 * Math.Pow(1.103, dTTS_a);
 
             return dTTS_a; // TTSa in d
         }
         
         // S. 257 HB Schreiben w.v 27.05.2015
-        public static double O2_Bedarf_SNO3_D(double iCTKN_ZB, double iCNO3_ZB, double iCNH4_AN, double iCorgN_AN, double dXorgN_BM, double dSNO3_AN)
+        public static double O2_Bedarf_SNO3_D(double dCTKN_ZB, double dCNO3_ZB, double dCNH4_AN, double dCorgN_AN, double dXorgN_BM, double dSNO3_AN)
         {
             double dSNO3_AN_korr = dSNO3_AN;
             // A negative outflow nitrate value is treated as 0.
@@ -162,20 +162,20 @@ namespace IXVOFEN
         
             //' TKN-ZB und NO3-N-ZB direkt übernehmen
         
-            return iCTKN_ZB + iCNO3_ZB - dXorgN_BM - iCNH4_AN - dSNO3_AN_korr - iCorgN_AN;
+            return dCTKN_ZB + dCNO3_ZB - dXorgN_BM - dCNH4_AN - dSNO3_AN_korr - dCorgN_AN;
         }
 
-        public static double O2_Bedarf_SNO3AN(int iCBSB, double dbioN, double iCTKN_ZB, double iCNO3_ZB, double iCorgN_AN, double iCNH4_AN, double dSNO3_D)
+        public static double O2_Bedarf_SNO3AN(int iCBSB, double dbioN, double dCTKN_ZB, double dCNO3_ZB, double dCorgN_AN, double dCNH4_AN, double dSNO3_D)
         {
             double dN_BM = O2Bedarf_XorgN_BM(iCBSB, dbioN);
-            return iCTKN_ZB + iCNO3_ZB - dN_BM - iCorgN_AN - iCNH4_AN - dSNO3_D;
+            return dCTKN_ZB + dCNO3_ZB - dN_BM - dCorgN_AN - dCNH4_AN - dSNO3_D;
         }
 
-        public static double O2_Bedarf_OVd_N(int iQtd, double dSNO3_D, double iSNO3_ZB, double dSNO3_AN)
+        public static double O2_Bedarf_OVd_N(int iQtd, double dSNO3_D, double dSNO3_ZB, double dSNO3_AN)
         {
             // 4.3 kg O2 per kg nitrate-N nitrified; concentrations in mg/l times m³/d, divided by
             // 1000, give kg/d.
-            double dOVdN = iQtd * 4.3 * (dSNO3_D - iSNO3_ZB + dSNO3_AN) / 1000; //' kg O2
+            double dOVdN = iQtd * 4.3 * (dSNO3_D - dSNO3_ZB + dSNO3_AN) / 1000; //' kg O2
             return dOVdN;
         }
 
